@@ -14,6 +14,7 @@ using Talnelio.Common.EcmExporter;
 using Talnelio.Common.EcmExporter.Config.CustomFilter;
 using Talnelio.Common.EcmExporterWizard;
 using Talnelio.Common.ExecutionReport;
+using Folder = Talnelio.Common.EcmExporter.Folder;
 
 namespace Talnelio.Common.EcmDocumentumCloudExporter
 {
@@ -239,6 +240,10 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter
         {
             try
             {
+                using (var client = new RestController(_customOptions.Username, _customOptions.Password) { JsonSerializer = new JsonDotnetJsonSerializer() })
+                {
+                    client.Get<HomeDocument>(_customOptions.WebtopUrl).GetRepository(_customOptions.DocBase);
+                }
             errorMessage = string.Empty;
                 return true;
             }

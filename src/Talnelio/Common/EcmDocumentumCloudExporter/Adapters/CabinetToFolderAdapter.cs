@@ -10,6 +10,7 @@ using Talnelio.Common.EcmExporter;
 using Talnelio.Common.ExecutionReport;
 using Folder = Talnelio.Common.EcmExporter.Folder;
 using DocumentumFolder = Emc.Documentum.Rest.DataModel.Folder;
+using Document = Emc.Documentum.Rest.DataModel.Document;
 
 namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
 {

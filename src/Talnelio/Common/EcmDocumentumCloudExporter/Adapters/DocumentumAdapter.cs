@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using Emc.Documentum.Rest.DataModel;
-using Emc.Documentum.Rest.Http.Internal;
 using Emc.Documentum.Rest.Http.Utility;
 using Emc.Documentum.Rest.Net;
 using Newtonsoft.Json;
@@ -13,6 +12,8 @@ using Talnelio.Common.EcmDocumentumCloudExporter.Interfaces;
 using Talnelio.Common.EcmDocumentumCloudExporter.Models;
 using Talnelio.Common.EcmExporter;
 using Talnelio.Common.ExecutionReport;
+using Document = Emc.Documentum.Rest.DataModel.Document;
+using Folder = Talnelio.Common.EcmExporter.Folder;
 
 
 namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
@@ -22,7 +23,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
     /// disk. Depending on the options, that content is the virtual-document content, every
     /// rendition, or the plain content entries.
     /// </summary>
-    public class DocumentumAdapter : Document, IDocumentumDocument
+    public class DocumentumAdapter : Talnelio.Common.EcmExporter.Document, IDocumentumDocument
     {
         /// <summary>
         /// Maps stored content-type names to a file extension or description, and the reverse. A

@@ -4,12 +4,12 @@ using System.Linq;
 using Emc.Documentum.Rest.DataModel;
 using Talnelio.Common.EcmExporter;
 using Emc.Documentum.Rest.Net;
-using Emc.Documentum.Rest.Http;
 using System.IO;
 
 using Talnelio.Common.EcmDocumentumCloudExporter.Extensions;
 using Talnelio.Common.EcmDocumentumCloudExporter.Models;
 using Talnelio.Common.EcmDocumentumCloudExporter.Interfaces;
+using Document = Emc.Documentum.Rest.DataModel.Document;
 
 
 namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
@@ -32,6 +32,11 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
             // document's own type.
             _document.Content.UpdatePropertiesAndAcl(this, exportSecurity);
         }
+        public void Analyze(AnalysisReport report, bool recursive)
+        {
+            _document.Content.Analyze(report, recursive);
+        }
+
         private static Talnelio.Common.EcmExporter.Folder Change(Talnelio.Common.EcmExporter.Folder parent, Entry<Document> document)
         {
             return new Talnelio.Common.EcmExporter.Folder(parent, "", document.Id, DocumentumCloudPropertySets.GetOrCreatePropertySet("rendition_document", true));

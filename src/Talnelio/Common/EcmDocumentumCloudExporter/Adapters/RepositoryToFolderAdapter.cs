@@ -6,7 +6,6 @@ using Talnelio.Common.EcmDocumentumCloudExporter.Interfaces;
 using Talnelio.Common.EcmDocumentumCloudExporter.Models;
 using Talnelio.Common.EcmExporter;
 using Emc.Documentum.Rest.Net;
-using Emc.Documentum.Rest.Http;
 using Emc.Documentum.Rest.Http.Utility;
 
 namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters

@@ -10,6 +10,8 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
     using Talnelio.Common.EcmDocumentumCloudExporter.Interfaces;
     using Talnelio.Common.EcmDocumentumCloudExporter.Models;
     using Talnelio.Common.EcmExporter;
+    using Document = Emc.Documentum.Rest.DataModel.Document;
+    using Folder = Talnelio.Common.EcmExporter.Folder;
 
     /// <summary>
     /// Presents a compound document as a folder, so the document, its versions and its parts are

@@ -1,7 +1,10 @@
+using System;
 using System.Collections.Generic;
 using Emc.Documentum.Rest.DataModel;
 using Talnelio.Common.EcmDocumentumCloudExporter.Models;
 using Talnelio.Common.EcmExporter;
+using Document = Emc.Documentum.Rest.DataModel.Document;
+using Folder = Talnelio.Common.EcmExporter.Folder;
 
 
 namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
@@ -19,8 +22,8 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
          // The folder path comes back as a JSON-style array text, so the bracket, quote and
          // line-break wrapping is cut away to leave the bare path.
          var str = parent.GetPropertyValue("r_folder_path").ToString();
-         var path = str.Replace("[\r\n  \"", "");
-         var webpath = path.Replace("\"\r\n]","");
+         var path = str.Replace("[" + Environment.NewLine + "  \"", "");
+         var webpath = path.Replace("\"" + Environment.NewLine + "]","");
         
          // With no Webtop URL configured, weburl is set to an empty string.
          document.Content.SetPropertyValue("weburl", string.IsNullOrEmpty(webTopUrl) ? string.Empty : webTopUrl + webpath + "/" + document.Title);

@@ -2,6 +2,8 @@ using System.Linq;
 using Emc.Documentum.Rest.DataModel;
 using Emc.Documentum.Rest.Net;
 using Talnelio.Common.EcmExporter;
+using Document = Emc.Documentum.Rest.DataModel.Document;
+using Folder = Emc.Documentum.Rest.DataModel.Folder;
 
 namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
 {

@@ -7,6 +7,9 @@ using Emc.Documentum.Rest.Net;
 using Talnelio.Common.EcmExporter;
 using Talnelio.Common.EcmDocumentumCloudExporter.Adapters;
 using Talnelio.Common.EcmDocumentumCloudExporter.Models;
+using Document = Emc.Documentum.Rest.DataModel.Document;
+using Group = Talnelio.Common.EcmExporter.Group;
+using User = Talnelio.Common.EcmExporter.User;
 
 namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
 {
@@ -34,12 +37,12 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
             return;
 
          var feeds = new FeedGetOptions();
-         var users = repository.GetUsers<User>(feeds)
+         var users = repository.GetUsers<Emc.Documentum.Rest.DataModel.User>(feeds)
                            .GetAllEntries()
                            .Select(x => new UserToSecurityEntityAdapter(x))
                            .ToArray();
 
-         var groups = repository.GetGroups<Group>(feeds)
+         var groups = repository.GetGroups<Emc.Documentum.Rest.DataModel.Group>(feeds)
                            .GetAllEntries()
                            .Select(x => new GroupToSecurityEntityAdapter(x))
                            .ToArray();
@@ -131,7 +134,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
       /// </summary>
       /// <param name="repository">A Repository object instance.</param>
       /// <param name="objectId">It is the object id of the virtual document.</param>
-      public static IEnumerable<Entry<Document>> GetVirtualDocument(Repository repository, string objectId)
+      public static IEnumerable<Entry<Document>> GetVirtualDocument(this Repository repository, string objectId)
       {
          // Only non-virtual children are returned. Nested virtual documents are left out here.
          return repository
@@ -218,22 +221,22 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
       private static IEnumerable<Permission> ReadBasicPermission(DocumentumPermission permit)
       {
          // Basic permits are cumulative: each level grants itself and everything below it. Values
-         // above PermitDelete give nothing.
-         if (permit > DocumentumPermission.PermitDelete)
+         // above Delete give nothing.
+         if (permit > DocumentumPermission.Delete)
             yield break;
-         if (permit > DocumentumPermission.PermitWrite)
+         if (permit > DocumentumPermission.Write)
             yield return DocumentumPermissions.PermissionDelete;
-         if (permit > DocumentumPermission.PermitVersion)
+         if (permit > DocumentumPermission.Version)
             yield return DocumentumPermissions.PermissionWrite;
-         if (permit > DocumentumPermission.PermitRelate)
+         if (permit > DocumentumPermission.Relate)
             yield return DocumentumPermissions.PermissionVersion;
-         if (permit > DocumentumPermission.PermitRead)
+         if (permit > DocumentumPermission.Read)
             yield return DocumentumPermissions.PermissionRelate;
-         if (permit > DocumentumPermission.PermitBrowse)
+         if (permit > DocumentumPermission.Browse)
             yield return DocumentumPermissions.PermissionRead;
-         if (permit > DocumentumPermission.PermitNone)
+         if (permit > DocumentumPermission.None)
             yield return DocumentumPermissions.PermissionBrowse;
-         if (permit > DocumentumPermission.PermitType)
+         if (permit > DocumentumPermission.NotDefined)
             yield return DocumentumPermissions.PermissionNone;
       }
 

@@ -22,6 +22,5 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Interfaces
         /// many items come back.
         /// </summary>
         IEnumerable<Item> GetDocuments(PropertyValuePair[] filters, bool useORcondtion, int numberOfItems, CustomOptions options, Folder parent);
-        Item[] getRenditionDocument(CustomOptions _customoptions);
     }
 }

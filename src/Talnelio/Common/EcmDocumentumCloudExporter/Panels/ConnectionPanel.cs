@@ -9,8 +9,6 @@ using Emc.Documentum.Rest.DataModel;
 using Emc.Documentum.Rest.Net;
 using Talnelio.Common.Branding;
 using Talnelio.Common.EcmDocumentumCloudExporter.Models;
-using Talnelio.Common.Events;
-using Talnelio.Common.Events.LogEvents.Exporter;
 using Talnelio.Common.MessageBoxes;
 
 namespace Talnelio.Common.EcmDocumentumCloudExporter.Panels
