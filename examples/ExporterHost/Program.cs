@@ -61,7 +61,7 @@ namespace ExporterHost
         private static object RunWizard(IEcmXmlStoreExporter exporter)
         {
             var panel = exporter.GetCustomOptionsPanels(null)[0];
-            using (var form = new Form { Text = exporter.Name, Width = 480, Height = 360 })
+            using (var form = new Form { Text = exporter.Name, Width = 560, Height = 360 })
             {
                 var ok = new Button { Text = "OK", Dock = DockStyle.Bottom };
                 var cancel = new Button { Text = "Cancel", Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel };
