@@ -70,9 +70,10 @@ namespace EcmDocumentumCloudExporter.Tests
             Assert.False(exporter.DownloadItem(projects, items.Single(i => i.Name == "empty.txt"), destination, "empty.txt", out _));
             Assert.Equal("File size is zero byte so failed to download : 'empty.txt'", exporter.ExecutionReport.Entries.Last().Message);
 
-            Assert.False(exporter.DownloadItem(projects, items.Single(i => i.Name == "readme.txt"), destination, "../escaped.txt", out var error));
+            var outside = "../" + Path.GetFileName(destination) + ".txt";
+            Assert.False(exporter.DownloadItem(projects, items.Single(i => i.Name == "readme.txt"), destination, outside, out var error));
             Assert.Contains("outside of the destination folder", error);
-            Assert.False(File.Exists(Path.Combine(destination, "..", "escaped.txt")));
+            Assert.False(File.Exists(Path.Combine(destination, outside)));
         }
 
         [Fact]
