@@ -37,11 +37,8 @@ namespace Talnelio.Common
     public class ProgressStatusIndicator
     {
         private volatile bool _paused;
-        private volatile bool _stopped;
 
         public bool PausedSignaled => _paused;
-
-        public bool StopSignaled => _stopped;
 
         public void SignalPause()
         {
@@ -56,7 +53,6 @@ namespace Talnelio.Common
         public void SignalStop()
         {
             _paused = false;
-            _stopped = true;
         }
     }
 }

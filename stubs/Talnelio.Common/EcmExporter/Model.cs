@@ -34,7 +34,6 @@ namespace Talnelio.Common.EcmExporter
             Id = id ?? throw new ArgumentNullException(nameof(id));
             Title = title;
             PropertyType = propertyType;
-            ReadOnly = readOnly;
         }
 
         public Property(string id, string title, PropertyType propertyType, object[] choices)
@@ -50,8 +49,6 @@ namespace Talnelio.Common.EcmExporter
 
         public PropertyType PropertyType { get; }
 
-        public bool ReadOnly { get; }
-
         public List<object> Choices { get; } = new List<object>();
     }
 
@@ -63,14 +60,11 @@ namespace Talnelio.Common.EcmExporter
         {
             Id = id;
             Title = title;
-            ForFolder = forFolder;
         }
 
         public string Id { get; }
 
         public string Title { get; }
-
-        public bool ForFolder { get; }
 
         public IReadOnlyList<Property> Properties
         {
@@ -145,8 +139,6 @@ namespace Talnelio.Common.EcmExporter
 
         public string Href { get; set; }
 
-        public IEnumerable<PropertyValuePair> PropertyValues => _values.Values.ToArray();
-
         public void AddPropertyValue(Property property, object value)
         {
             if (property == null)
@@ -185,7 +177,6 @@ namespace Talnelio.Common.EcmExporter
         {
             PhysicalPath = path;
             Version = version;
-            Comment = comment;
         }
 
         /// <summary>
@@ -194,8 +185,6 @@ namespace Talnelio.Common.EcmExporter
         public string PhysicalPath { get; set; }
 
         public string Version { get; }
-
-        public string Comment { get; }
     }
 
     public class AnalysisReport

@@ -92,16 +92,10 @@ namespace Talnelio.Common.EcmExporter
         public User(string id, string loginName, string fullName, string email)
             : base(id, fullName, email)
         {
-            LoginName = loginName;
             FullName = fullName;
-            Email = email;
         }
 
-        public string LoginName { get; }
-
         public string FullName { get; }
-
-        public string Email { get; }
     }
 
     public class Group : SecurityEntity
