@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Talnelio.Common.EcmDocumentumCloudExporter.Adapters;
 using Talnelio.Common.EcmDocumentumCloudExporter.Extensions;
 using Talnelio.Common.EcmExporter;
 using Talnelio.Common.ExecutionReport;
@@ -12,15 +13,22 @@ namespace EcmDocumentumCloudExporter.Tests
     public class ExportRulesTests
     {
         [Fact]
-        public void WithoutTheOptions_NoDocumentFoldersAndOnlyCurrentVersions()
+        public void WithoutTheOptions_NoDocumentFoldersAndOnlyCurrentVersions_VirtualAndRenditionDocumentsArePlainItems()
         {
             var exporter = Shared.Connected(Shared.Options(versions: false, virtualDocuments: false, renditions: false));
             var specs = Shared.Folder("Projects", "Specs");
+            var privateFolder = Shared.Folder("Projects", "Private");
 
             Assert.Equal(new[] { "Drafts" }, exporter.GetSubFolders(specs).Select(f => f.Name));
-            Assert.Empty(exporter.GetSubFolders(Shared.Folder("Projects", "Private")));
-            // Virtual documents and documents with renditions never come as plain items.
-            Assert.Equal(new[] { "1.1" }, exporter.GetFolderItems(specs, null, false, 0).Cast<Document>().Select(d => d.Version));
+            Assert.Empty(exporter.GetSubFolders(privateFolder));
+            Assert.Equal(new[] { "plan.docx 1.1", "handbook.docx 1.0" }, exporter.GetFolderItems(specs, null, false, 0).Cast<Document>().Select(d => d.Name + " " + d.Version));
+            Assert.Equal(new[] { "handbook.docx", "chapter1.txt", "chapter2.txt" }, exporter.GetFolderItems(Shared.Folder("Templates"), null, false, 0).Select(i => i.Name));
+
+            // Only the primary content is written, not the rendition over it.
+            var report = exporter.GetFolderItems(privateFolder, null, false, 0).Single();
+            var destination = Shared.TempFolder();
+            Assert.True(exporter.DownloadItem(privateFolder, report, destination, "report.docx", out var error), error);
+            Assert.Equal("Quarterly report (primary content)\n", File.ReadAllText(Path.Combine(destination, "report.docx")));
         }
 
         [Fact]
@@ -33,6 +41,8 @@ namespace EcmDocumentumCloudExporter.Tests
             var report = exporter.GetFolderItems(Shared.Folder("Projects", "Private", "report.docx"), null, false, 0);
             Assert.Equal(new[] { "report.pdf", "report.docx" }, report.Select(i => i.Name));
             Assert.Equal("dmadmin", report[0].GetPropertyValue("createdBy"));
+            var reportFolder = (RenditionDocumentToFolderAdapter)Shared.Folder("Projects", "Private", "report.docx");
+            Assert.Equal("report.docx", reportFolder.GetDocuments(null, false, 0, null, reportFolder).Single().Name);
         }
 
         [Fact]

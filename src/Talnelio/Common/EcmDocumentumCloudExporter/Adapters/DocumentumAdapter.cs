@@ -1064,11 +1064,13 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                 }
                 else
                 {
-                    // Without rendition export, every content entry is written using the same
-                    // naming rule. Entries that resolve to the same name overwrite each other.
+                    // Without rendition export, only the primary content is written; rendition
+                    // entries would otherwise take the same name and overwrite it.
                     var contents = _document.Content.GetContents<Document>(feedOptions);
                     foreach (var element in contents.Entries)
                     {
+                        if (long.TryParse(element.Content.GetPropertyString("rendition"), out var rendition) && rendition > 0)
+                            continue;
                         string downloadUrl = LinkRelations.FindLinkAsString(element.Links, LinkRelations.ENCLOSURE.Rel);
                         try
                         {

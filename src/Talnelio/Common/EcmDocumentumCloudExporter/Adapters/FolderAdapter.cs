@@ -67,11 +67,11 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
 
         public IEnumerable<Item> GetDocuments(PropertyValuePair[] filters, bool useORcondtion, int numberOfItems, CustomOptions options, Talnelio.Common.EcmExporter.Folder parent)
         {
-            // Virtual documents and documents with renditions are left out here because they are
-            // exposed as subfolders by GetSubFolders; this holds even when those options are off.
+            // Virtual documents and documents with renditions are left out here only when their
+            // option is on, because GetSubFolders then exposes them as subfolders.
             return _folder.Content.GetDocuments<Emc.Documentum.Rest.DataModel.Document>(FeedGetOptionsFactory.Full.Value)
                 .GetAllEntries()
-                .Where(x => !x.Content.IsVirtualDoc() && !x.Content.HasRendition())
+                .Where(x => !(options?.ExportVirtualDocuments == true && x.Content.IsVirtualDoc()) && !(options?.ExportRenditions == true && x.Content.HasRendition()))
                 .SelectMany(x => x.GetAllVersions(options, parent))
                 .Select(x => new DocumentumAdapter(x, this, _exportSecurity));
         }

@@ -49,19 +49,18 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
             var options = new FeedGetOptions();
             
 
-            // A null options object passes this check, but the next line and the ExportSecurity
-            // reads below then dereference it.
+            // A null options object passes this check; it is read as versions and security off.
             if (_customoptions == null || _customoptions.ExportRenditions) 
             {
                 // Without version export only the document itself is yielded; with it, one adapter
                 // per version from the version feed.
-                if (!_customoptions.ExportVersions)
+                if (_customoptions?.ExportVersions != true)
                 {
                                            
                     // The fetched contents are not used; only the document or version is exported.
                     var contents = _document.Content.GetContents<Document>(FeedGetOptionsFactory.Full.Value).GetAllEntries();
 
-                   yield return new DocumentumAdapter(_document, this, _customoptions.ExportSecurity);
+                   yield return new DocumentumAdapter(_document, this, _customoptions?.ExportSecurity == true);
                 }
 
                 else
@@ -119,7 +118,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                             content.Content.SetPropertyValue("r_creation_date", createdDate ?? "");
 
 
-                            DocumentumAdapter contentVal = (new DocumentumAdapter(content, this, _customoptions.ExportSecurity));
+                            DocumentumAdapter contentVal = (new DocumentumAdapter(content, this, _customoptions?.ExportSecurity == true));
 
                             result.Add(contentVal);
                         }

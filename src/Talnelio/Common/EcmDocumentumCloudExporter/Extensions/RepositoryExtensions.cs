@@ -53,16 +53,17 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
          foreach (var user in users)
          {
             // Add throws on a duplicate key, so a user and a group with the same id, compared
-            // without case, fail the load.
+            // without case, fail the load. A name shared by several entities keeps its first
+            // one, users before groups.
             _entities.Add(user.Id, user);
-            if (!user.Id.Equals(user.FullName, StringComparison.OrdinalIgnoreCase))
+            if (!user.Id.Equals(user.FullName, StringComparison.OrdinalIgnoreCase) && !_nameMap.ContainsKey(user.FullName))
                _nameMap.Add(user.FullName, user.Id);
          }
 
          foreach (var group in groups)
          {
             _entities.Add(group.Id, group);
-            if (!group.Id.Equals(group.DisplayName, StringComparison.OrdinalIgnoreCase))
+            if (!group.Id.Equals(group.DisplayName, StringComparison.OrdinalIgnoreCase) && !_nameMap.ContainsKey(group.DisplayName))
                _nameMap.Add(group.DisplayName, group.Id);
          }
 
