@@ -297,6 +297,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter
                 var userName = _customOptions.Username;
                 var password = _customOptions.Password;
                 var webtopUrl = _customOptions.WebtopUrl;
+                Close();
                 _client = new RestController(userName, password);
                 _client.JsonSerializer = new JsonDotnetJsonSerializer();
                 // The home document is the entry point; product info and the repository are both
@@ -324,8 +325,9 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter
             {
                 _executionReport.AddEntry(ExecutionReportEntryType.Error, "Failed connecting to Documentum: " + ex.Message);
                 Log.WriteLine(LogLevel.Error, this, "Failed connecting to Documentum", ex);
-                // A failed connect releases the REST client, but _repository keeps any value from
-                // an earlier connect, so IsConnected can still be true.
+                // A failed connect releases the REST client and drops any repository from an
+                // earlier connect, so IsConnected is false.
+                _repository = null;
                 Close();
                 return false;
             }
@@ -687,7 +689,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter
             set
             {
                 // A null value or one that fails to decode or deserialise is ignored, and the
-                // current options stay as they were.
+                // current options stay as they were; a failure is reported.
                 if (value == null)
                     return;
                 try
@@ -696,8 +698,9 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter
                     var xml = System.Text.Encoding.UTF8.GetString(bytes);
                     _customOptions = (CustomOptions)Utils.DeserializeFromXml(xml, typeof(CustomOptions));
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    _executionReport.AddEntry(ExecutionReportEntryType.Warning, "Failed reading the stored options: " + ex.Message);
                 }
             }
         }

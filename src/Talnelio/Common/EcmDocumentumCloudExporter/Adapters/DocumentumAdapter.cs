@@ -866,7 +866,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
         public bool DownloadItem(string destinationPath, string filename, out string errorMessage, CustomOptions customOptions,
             IExecutionReport _executionReport, Folder parent)
         {
-            var client = new WebClient();
+            using var client = new WebClient();
             errorMessage = string.Empty;
             var feedOptions = new FeedGetOptions();
             try
@@ -930,10 +930,6 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                 }
 
                 string docUrl = baseDocumentUrl + "objects/" + objectId + "/contents/content";
-               // This call makes its own authenticated request to find the enclosure link. It can
-               // return null when no such link exists.
-               string downloadUrl = GetVirtualDocumentUrl(docUrl, customOptions);
-
                 // Any occurrence of the object id in the target file name is replaced by the
                 // shortened object name.
                 if (filename.Contains(objectId))
@@ -942,10 +938,13 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                 }
                 try
                 {
+                    // This call makes its own authenticated request to find the enclosure link. It can
+                    // return null when no such link exists.
+                    string downloadUrl = GetVirtualDocumentUrl(docUrl, customOptions);
                     var a_contentType = "a_content_type";
                     var format = MimeTypeMap.GetDocumentType(_document.Content.Properties.Where(kvp => kvp.Key == a_contentType).Select(kvp => kvp.Value).FirstOrDefault().ToString());
                     // A name that already has an extension is kept as given. Otherwise the
-                    // extension mapped from "a_content_type" is appended.
+                    // extension mapped from "a_content_type" is appended, when it maps to one.
                     if (Path.HasExtension(filename))
                     {
                         downloadFilePath = CombineWithinFolder(destinationPath, filename);
@@ -956,7 +955,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                     }
                     else
                     {
-                        var fileName1 = filename + "." + format;
+                        var fileName1 = format == null ? filename : filename + "." + format;
                         downloadFilePath = CombineWithinFolder(destinationPath, fileName1);
                         PhysicalPath = downloadFilePath;
                         client.Proxy = WebRequest.DefaultWebProxy;
@@ -1045,7 +1044,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
 
                                 else
                                 {
-                                    var fileName = filename + "." + format;
+                                    var fileName = format == null ? filename : filename + "." + format;
 
                                     path = CombineWithinFolder(destinationPath, fileName);
                                     PhysicalPath = path;
@@ -1089,7 +1088,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
 
                             else
                             {
-                                var fileName = filename + "." + format;
+                                var fileName = format == null ? filename : filename + "." + format;
 
                                 var path = CombineWithinFolder(destinationPath, fileName);
                                 PhysicalPath = path;

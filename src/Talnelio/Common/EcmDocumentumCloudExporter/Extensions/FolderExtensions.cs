@@ -35,11 +35,9 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
             // multi-version documents
             if (GetVersionFromLabel(document.Content) > 1)
             {
-               var versions = document.Content.Fetch<Document>().GetAllVersions<Document>(getOptions);
-               // Only the first page of versions is counted here, because Entries is read without
-               // paging.
-               report.ItemCountWithVersion += versions.Entries.Count;
-               report.SizeWithVersion += versions.Entries.Sum(x => (long)x.Content.GetPropertyValue("r_content_size"));
+               var versions = document.Content.Fetch<Document>().GetAllVersions<Document>(getOptions).GetAllEntries().ToList();
+               report.ItemCountWithVersion += versions.Count;
+               report.SizeWithVersion += versions.Sum(x => (long)x.Content.GetPropertyValue("r_content_size"));
             }
             else // single version documents
             {

@@ -260,7 +260,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Panels
                 comboBoxDocBase.Focus();
                 return false;
             }
-            if (!Regex.IsMatch(textBoxServiceUrl.Text, "https?://"))
+            if (!Regex.IsMatch(textBoxServiceUrl.Text, "^https?://"))
             {
                 ShowWarning("Service url must start with http(s)://");
                 textBoxServiceUrl.Focus();
