@@ -73,10 +73,9 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
             CustomOptions options, Folder parent)
         {
             var feed = this._cabinet.Content.GetDocuments<Document>(FeedGetOptionsFactory.Full.Value);
-            // Virtual documents and documents with renditions are left out here only when their
-            // option is on, because GetSubFolders then presents them as folders; with the option
-            // off they come as plain documents.
-            var result = feed.GetAllEntries().Where((Entry<Document> x) => !(options?.ExportVirtualDocuments == true && x.Content.IsVirtualDoc()) && !(options?.ExportRenditions == true && x.Content.HasRendition()))
+            // Documents that GetSubFolders presents as folders are left out here; with their option
+            // off, virtual documents and documents with renditions come as plain documents.
+            var result = feed.GetAllEntries().Where((Entry<Document> x) => !x.Content.IsShownAsFolder(options))
                 .SelectMany((Entry<Document> x) => x.GetAllVersions(options, parent))
                 .Select((Entry<Document> x) => new DocumentumAdapter(x, this, _exportSecurity));
 

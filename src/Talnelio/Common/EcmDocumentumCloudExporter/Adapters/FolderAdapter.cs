@@ -67,11 +67,10 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
 
         public IEnumerable<Item> GetDocuments(PropertyValuePair[] filters, bool useORcondtion, int numberOfItems, CustomOptions options, Talnelio.Common.EcmExporter.Folder parent)
         {
-            // Virtual documents and documents with renditions are left out here only when their
-            // option is on, because GetSubFolders then exposes them as subfolders.
+            // Documents that GetSubFolders exposes as subfolders are left out here.
             return _folder.Content.GetDocuments<Emc.Documentum.Rest.DataModel.Document>(FeedGetOptionsFactory.Full.Value)
                 .GetAllEntries()
-                .Where(x => !(options?.ExportVirtualDocuments == true && x.Content.IsVirtualDoc()) && !(options?.ExportRenditions == true && x.Content.HasRendition()))
+                .Where(x => !x.Content.IsShownAsFolder(options))
                 .SelectMany(x => x.GetAllVersions(options, parent))
                 .Select(x => new DocumentumAdapter(x, this, _exportSecurity));
         }

@@ -53,6 +53,16 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
          return false;
       }
 
+      /// <summary>
+      /// Indicate whether the folder adapters present this document as a folder of its own: a
+      /// virtual document or a document with renditions, when the matching option is on.
+      /// </summary>
+      public static bool IsShownAsFolder(this PersistentObject document, CustomOptions options)
+      {
+         return options?.ExportVirtualDocuments == true && document.IsVirtualDoc()
+                || options?.ExportRenditions == true && document.HasRendition();
+      }
+
       public static float GetVersionFromLabel(this PersistentObject document)
       {
          if (!float.TryParse(document.GetRepeatingString("r_version_label", 0), out float version))
