@@ -93,7 +93,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter
             {
                 // Rendition items come first, followed by the rendition files returned for the
                 // same folder.
-                List<Item> rendtionItems = rd.getRenditionDocument(_customOptions).ToList();
+                List<Item> renditionItems = rd.getRenditionDocument(_customOptions).ToList();
 
                 IEnumerable<Item> renditionFiles = rd.GetDocuments(filters, useORcondtion, numberOfItems, _customOptions, parent);
                 
@@ -105,10 +105,10 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter
                     {
                         WaitOne();
                     }
-                    rendtionItems.Add(renditionFile);
+                    renditionItems.Add(renditionFile);
                 }
 
-                return rendtionItems.ToArray();
+                return renditionItems.ToArray();
 
             }
             else if (parent is IDocumentumFolder df)

@@ -50,20 +50,20 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
 
             // The document feed is materialized once so the virtual-document and rendition filters
             // below share one fetch.
-            var to = _cabinet.Content.GetDocuments<Document>(FeedGetOptionsFactory.Full.Value).GetAllEntries().ToList();
+            var allDocs = _cabinet.Content.GetDocuments<Document>(FeedGetOptionsFactory.Full.Value).GetAllEntries().ToList();
 
             // This query is lazy; nothing is built unless ExportVirtualDocuments is set.
-            var virtualDocs = to.Where((Entry<Document> x) => x.Content.IsVirtualDoc()).Select((Entry<Document> x) => new VirtualDocumentToFolderAdaper(x, this, _exportSecurity));
+            var virtualDocumentFolder = allDocs.Where((Entry<Document> x) => x.Content.IsVirtualDoc()).Select((Entry<Document> x) => new VirtualDocumentToFolderAdaper(x, this, _exportSecurity));
             if (options.ExportVirtualDocuments)
             {
-                subfolder.AddRange(virtualDocs);
+                subfolder.AddRange(virtualDocumentFolder);
             }
             // A document that is both virtual and has a rendition passes both filters, so with
             // both options on it is added twice, once per adapter type.
-            var enumerable = to.Where((Entry<Document> x) => x.Content.HasRendition()).Select((Entry<Document> x) => new RenditionDocumentToFolderAdapter(x, this, _exportSecurity));
+            var renditionFolder = allDocs.Where((Entry<Document> x) => x.Content.HasRendition()).Select((Entry<Document> x) => new RenditionDocumentToFolderAdapter(x, this, _exportSecurity));
             if (options.ExportRenditions)
             {
-                subfolder.AddRange(enumerable);
+                subfolder.AddRange(renditionFolder);
             }
 
             return subfolder;

@@ -864,7 +864,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
         /// ends up holding the last path written.
         /// </summary>
         public bool DownloadItem(string destinationPath, string filename, out string errorMessage, CustomOptions customOptions,
-            IExecutionReport _executionReport, Folder parent)
+            IExecutionReport executionReport, Folder parent)
         {
             using var client = new WebClient();
             errorMessage = string.Empty;
@@ -902,7 +902,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
             if (fileSize < 1)
             {
                 Log.WriteLine(LogLevel.Error, this, "DownloadItem(): File size is zero byte so failed downloading item '{0}'", filename);
-                _executionReport.AddEntry(ExecutionReportEntryType.Error,
+                executionReport.AddEntry(ExecutionReportEntryType.Error,
                     $"File size is zero byte so failed to download : '{filename}'");
                 return false;
             }
@@ -955,8 +955,8 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                     }
                     else
                     {
-                        var fileName1 = format == null ? filename : filename + "." + format;
-                        downloadFilePath = CombineWithinFolder(destinationPath, fileName1);
+                        var fileName = format == null ? filename : filename + "." + format;
+                        downloadFilePath = CombineWithinFolder(destinationPath, fileName);
                         PhysicalPath = downloadFilePath;
                         client.Proxy = WebRequest.DefaultWebProxy;
                         client.Credentials = new NetworkCredential(customOptions.Username, customOptions.Password);
@@ -1001,13 +1001,13 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                                     PhysicalPath = path;
                                     client.Credentials = new NetworkCredential(customOptions.Username,
                                         customOptions.Password);
-                                    _executionReport.AddEntry(ExecutionReportEntryType.Message, $"Extracting rendition items of'{filename}'");
+                                    executionReport.AddEntry(ExecutionReportEntryType.Message, $"Extracting rendition items of'{filename}'");
                                     client.DownloadFile(downloadUrl, path);
                                 }
                                 else
                                 {
-                                    var filename1 = filename + "." + format;
-                                    path = CombineWithinFolder(destinationPath, filename1);
+                                    var fileName = filename + "." + format;
+                                    path = CombineWithinFolder(destinationPath, fileName);
                                     PhysicalPath = path;
                                     client.Credentials = new NetworkCredential(customOptions.Username,
                                         customOptions.Password);

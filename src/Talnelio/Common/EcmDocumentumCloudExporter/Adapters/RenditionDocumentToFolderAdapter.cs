@@ -42,7 +42,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
             return new Talnelio.Common.EcmExporter.Folder(parent, "", document.Id, DocumentumCloudPropertySets.GetOrCreatePropertySet("rendition_document", true));
         }
 
-        public IEnumerable<Item> GetDocuments(PropertyValuePair[] filters, bool useORcondtion, int numberOfItems, CustomOptions _customoptions, Talnelio.Common.EcmExporter.Folder parent)
+        public IEnumerable<Item> GetDocuments(PropertyValuePair[] filters, bool useORcondtion, int numberOfItems, CustomOptions customOptions, Talnelio.Common.EcmExporter.Folder parent)
         {
             List<Item> result = new List<Item>();
 
@@ -50,17 +50,17 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
             
 
             // A null options object passes this check; it is read as versions and security off.
-            if (_customoptions == null || _customoptions.ExportRenditions) 
+            if (customOptions == null || customOptions.ExportRenditions) 
             {
                 // Without version export only the document itself is yielded; with it, one adapter
                 // per version from the version feed.
-                if (_customoptions?.ExportVersions != true)
+                if (customOptions?.ExportVersions != true)
                 {
                                            
                     // The fetched contents are not used; only the document or version is exported.
                     var contents = _document.Content.GetContents<Document>(FeedGetOptionsFactory.Full.Value).GetAllEntries();
 
-                   yield return new DocumentumAdapter(_document, this, _customoptions?.ExportSecurity == true);
+                   yield return new DocumentumAdapter(_document, this, customOptions?.ExportSecurity == true);
                 }
 
                 else
@@ -69,7 +69,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                     foreach (var version in versions)
                     {
                         var contents = version.Content.GetContents<Document>(FeedGetOptionsFactory.Full.Value).GetAllEntries();
-                        yield return new DocumentumAdapter(version, this, _customoptions.ExportSecurity);
+                        yield return new DocumentumAdapter(version, this, customOptions.ExportSecurity);
                     }
                 }
             }
@@ -81,7 +81,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
         /// Collects every rendition content across all versions, each carrying the owning
         /// document's name and audit fields.
         /// </summary>
-        public Item[] getRenditionDocument(CustomOptions _customoptions)
+        public Item[] getRenditionDocument(CustomOptions customOptions)
         {
             List<Item> result = new List<Item>();
 
@@ -118,7 +118,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                             content.Content.SetPropertyValue("r_creation_date", createdDate ?? "");
 
 
-                            DocumentumAdapter contentVal = (new DocumentumAdapter(content, this, _customoptions?.ExportSecurity == true));
+                            DocumentumAdapter contentVal = (new DocumentumAdapter(content, this, customOptions?.ExportSecurity == true));
 
                             result.Add(contentVal);
                         }

@@ -69,12 +69,12 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
             {
                 // With ExportVersions set, each version is fetched in full and followed by its own
                 // parts, so a part shared by several versions is yielded once per version.
-                foreach (var VirtualVersion in _document.Content.Fetch<Document>()
+                foreach (var virtualVersion in _document.Content.Fetch<Document>()
               .GetAllVersions<Document>(FeedGetOptionsFactory.Full.Value).GetAllEntries())
                 {
-                    string versionDocument = VirtualVersion.Content.GetPropertyString(PropertyConstants.ObjectId);
+                    string versionDocument = virtualVersion.Content.GetPropertyString(PropertyConstants.ObjectId);
 
-                    yield return new DocumentumAdapter(VirtualVersion, this, options.ExportSecurity);
+                    yield return new DocumentumAdapter(virtualVersion, this, options.ExportSecurity);
 
                     foreach (var document in repository.GetVirtualDocument(versionDocument))
                     {
@@ -105,7 +105,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
             throw new System.NotImplementedException();
         }
 
-        public Item[] getRenditionDocument(CustomOptions _customoptions)
+        public Item[] getRenditionDocument(CustomOptions customOptions)
         {
             throw new System.NotImplementedException();
         }

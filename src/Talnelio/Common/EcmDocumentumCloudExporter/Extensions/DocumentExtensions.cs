@@ -21,8 +21,8 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
          var webTopUrl = options?.WebtopUrl;
          // The folder path comes back as a JSON-style array text, so the bracket, quote and
          // line-break wrapping is cut away to leave the bare path.
-         var str = parent.GetPropertyValue("r_folder_path").ToString();
-         var path = str.Replace("[" + Environment.NewLine + "  \"", "");
+         var folderPathText = parent.GetPropertyValue("r_folder_path").ToString();
+         var path = folderPathText.Replace("[" + Environment.NewLine + "  \"", "");
          var webpath = path.Replace("\"" + Environment.NewLine + "]","");
         
          // With no Webtop URL configured, weburl is set to an empty string.

@@ -36,13 +36,13 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
          if (_entities != null)
             return;
 
-         var feeds = new FeedGetOptions();
-         var users = repository.GetUsers<Emc.Documentum.Rest.DataModel.User>(feeds)
+         var options = new FeedGetOptions();
+         var users = repository.GetUsers<Emc.Documentum.Rest.DataModel.User>(options)
                            .GetAllEntries()
                            .Select(x => new UserToSecurityEntityAdapter(x))
                            .ToArray();
 
-         var groups = repository.GetGroups<Emc.Documentum.Rest.DataModel.Group>(feeds)
+         var groups = repository.GetGroups<Emc.Documentum.Rest.DataModel.Group>(options)
                            .GetAllEntries()
                            .Select(x => new GroupToSecurityEntityAdapter(x))
                            .ToArray();
@@ -148,13 +148,13 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
 
       public static string HasRendition(string objectId)
       {
-         var feeds = DocumentumCloudExporter._repository.ExecuteDQL<Document>("select rendition from dmr_content where any parent_id = '" + EscapeDqlLiteral(objectId) + "' and rendition != 0",
+         var feed = DocumentumCloudExporter._repository.ExecuteDQL<Document>("select rendition from dmr_content where any parent_id = '" + EscapeDqlLiteral(objectId) + "' and rendition != 0",
              new FeedGetOptions());
 
-         if (feeds.Entries.Count > 0)
+         if (feed.Entries.Count > 0)
          {
             // The rendition value is read from the entry title.
-            return feeds.Entries[0].Title;
+            return feed.Entries[0].Title;
          }
 
          return "0";
@@ -184,13 +184,13 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Extensions
             if (accessorName.Equals("dm_owner"))
                accessorName = ownerName;
 
-            var b = ReadBasicPermission((DocumentumPermission)int.Parse(permit));
-            var e = ReadExtendedPermission((XPermsBitField)int.Parse(extendedPermit));
-            var ac = b.Concat(e);
+            var basicPermissions = ReadBasicPermission((DocumentumPermission)int.Parse(permit));
+            var extendedPermissions = ReadExtendedPermission((XPermsBitField)int.Parse(extendedPermit));
+            var permissions = basicPermissions.Concat(extendedPermissions);
 
             // The masks of all granted permissions are OR-ed together. Aggregate would throw if
             // both lists came back empty.
-            var mask = ac.Select(x => x.Mask).Aggregate((ulong x1, ulong x2) => x1 | x2);
+            var mask = permissions.Select(x => x.Mask).Aggregate((ulong x1, ulong x2) => x1 | x2);
 
             // Rows whose owner is not a known entity are dropped. The accessor may still resolve
             // to null.

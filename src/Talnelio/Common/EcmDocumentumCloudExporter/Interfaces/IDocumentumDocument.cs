@@ -17,7 +17,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Interfaces
             string filename,
             out string errorMessage,
             CustomOptions options,
-            IExecutionReport ExecutionReport,
+            IExecutionReport executionReport,
             Folder parent);
     }
 }

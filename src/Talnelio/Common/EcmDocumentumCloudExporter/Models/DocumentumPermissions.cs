@@ -276,7 +276,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Models
 		/// Records the property set ids whose schema has already been populated from a first item.
 		/// Later items with the same set only add values.
 		/// </summary>
-		private static readonly IDictionary<string, bool> PropertySetMapInitiazedMap = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+		private static readonly IDictionary<string, bool> PropertySetMapInitializedMap = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>
 		/// Repository attributes left out of the generic copy. Title is set elsewhere, and
@@ -474,23 +474,23 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Models
 		/// same set add values only, so attributes first met on a later item get values but are not
 		/// added to the set.
 		/// </summary>
-		internal static void UpdatePropertyAndPropertySet(Item item, PersistentObject folder)
+		internal static void UpdatePropertyAndPropertySet(Item item, PersistentObject content)
 		{
 			var set = item.PropertySet;
-			var initial = !PropertySetMapInitiazedMap.ContainsKey(set.Id);
+			var initial = !PropertySetMapInitializedMap.ContainsKey(set.Id);
 			if (initial)
 			{
-				PropertySetMapInitiazedMap.Add(set.Id, true);
+				PropertySetMapInitializedMap.Add(set.Id, true);
 			}
 
 			// Common fields are filled from the raw attributes, which are then left out of the
 			// loop by ExclusionList.
-			item.AddPropertyValue(CreatedProperty, folder.GetPropertyValue("r_creation_date"));
-			item.AddPropertyValue(CreatedByProperty, folder.GetPropertyString("r_creator_name"));
-			item.AddPropertyValue(ModifiedProperty, folder.GetPropertyValue("r_modify_date"));
-			item.AddPropertyValue(ModifiedByProperty, folder.GetPropertyString("r_modifier"));
+			item.AddPropertyValue(CreatedProperty, content.GetPropertyValue("r_creation_date"));
+			item.AddPropertyValue(CreatedByProperty, content.GetPropertyString("r_creator_name"));
+			item.AddPropertyValue(ModifiedProperty, content.GetPropertyValue("r_modify_date"));
+			item.AddPropertyValue(ModifiedByProperty, content.GetPropertyString("r_modifier"));
 
-			var properties = folder.Properties.Where(ExcludeItem);
+			var properties = content.Properties.Where(IsNotExcluded);
 
 			foreach (var property in properties)
 			{
@@ -526,7 +526,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Models
 
 		#region PRIVATE HELPERS
 
-		private static bool ExcludeItem(KeyValuePair<string, object> pair)
+		private static bool IsNotExcluded(KeyValuePair<string, object> pair)
 		{
 			return !ExclusionList.Any(x => x.Equals(pair.Key));
 		}
@@ -564,9 +564,9 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Models
 		/// </summary>
 		private static string IdToTitle(string id)
 		{
-			var spl = id.Split(new[] { '_', ' ' });
+			var parts = id.Split(new[] { '_', ' ' });
 
-			return string.Join(" ", spl.Where((x) => x.Length > 1).Select(FirstUpper));
+			return string.Join(" ", parts.Where((x) => x.Length > 1).Select(FirstUpper));
 		}
 
 		private static string FirstUpper(string value)
