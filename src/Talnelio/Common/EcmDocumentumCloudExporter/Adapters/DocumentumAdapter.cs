@@ -941,8 +941,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                     // This call makes its own authenticated request to find the enclosure link. It can
                     // return null when no such link exists.
                     string downloadUrl = GetVirtualDocumentUrl(docUrl, customOptions);
-                    var a_contentType = "a_content_type";
-                    var format = MimeTypeMap.GetDocumentType(_document.Content.Properties.Where(kvp => kvp.Key == a_contentType).Select(kvp => kvp.Value).FirstOrDefault().ToString());
+                    var format = MimeTypeMap.GetDocumentType(_document.Content.Properties.Where(kvp => kvp.Key == "a_content_type").Select(kvp => kvp.Value).FirstOrDefault().ToString());
                     // A name that already has an extension is kept as given. Otherwise the
                     // extension mapped from "a_content_type" is appended, when it maps to one.
                     if (Path.HasExtension(filename))
@@ -1027,8 +1026,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                             try
                             {
                                 var objectName = _document.Title;
-                                var a_contentType = "a_content_type";
-                                var format = MimeTypeMap.GetDocumentType(_document.Content.Properties.Where(kvp => kvp.Key == a_contentType).Select(kvp => kvp.Value).FirstOrDefault().ToString());
+                                var format = MimeTypeMap.GetDocumentType(_document.Content.Properties.Where(kvp => kvp.Key == "a_content_type").Select(kvp => kvp.Value).FirstOrDefault().ToString());
 
                                 // The decision whether to add an extension looks at Title, not at
                                 // filename. A titled file with an extension is therefore written
@@ -1074,8 +1072,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                         try
                         {
                             var objectName = _document.Title;
-                            var a_contentType = "a_content_type";
-                            var format = MimeTypeMap.GetDocumentType(_document.Content.Properties.Where(kvp => kvp.Key == a_contentType).Select(kvp => kvp.Value).FirstOrDefault().ToString());
+                            var format = MimeTypeMap.GetDocumentType(_document.Content.Properties.Where(kvp => kvp.Key == "a_content_type").Select(kvp => kvp.Value).FirstOrDefault().ToString());
 
                             if (Path.HasExtension(objectName))
                             {
@@ -1135,12 +1132,9 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
         /// </summary>
         public string GetVirtualDocumentUrl(string url, CustomOptions customOptions)
         {
-            string UserName = customOptions.Username;
-            string PassWord = customOptions.Password;
-            string webtopUrl = customOptions.WebtopUrl;
             using (var client = new WebClient())
             {
-                client.Credentials = new NetworkCredential(UserName, PassWord);
+                client.Credentials = new NetworkCredential(customOptions.Username, customOptions.Password);
 
                 var response = client.DownloadString(url);
 

@@ -44,11 +44,6 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
 
         public IEnumerable<Item> GetDocuments(PropertyValuePair[] filters, bool useORcondtion, int numberOfItems, CustomOptions customOptions, Talnelio.Common.EcmExporter.Folder parent)
         {
-            List<Item> result = new List<Item>();
-
-            var options = new FeedGetOptions();
-            
-
             // A null options object passes this check; it is read as versions and security off.
             if (customOptions == null || customOptions.ExportRenditions) 
             {
@@ -118,9 +113,7 @@ namespace Talnelio.Common.EcmDocumentumCloudExporter.Adapters
                             content.Content.SetPropertyValue("r_creation_date", createdDate ?? "");
 
 
-                            DocumentumAdapter contentVal = (new DocumentumAdapter(content, this, customOptions?.ExportSecurity == true));
-
-                            result.Add(contentVal);
+                            result.Add(new DocumentumAdapter(content, this, customOptions?.ExportSecurity == true));
                         }
                     }
 
