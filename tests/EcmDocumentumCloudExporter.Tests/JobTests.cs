@@ -26,7 +26,7 @@ namespace EcmDocumentumCloudExporter.Tests
     public class JobTests
     {
         [Fact]
-        public void Job01_Connect_ReadsVersionRepositoryAndObjectTypeChoices()
+        public void Connect_ReadsVersionRepositoryAndObjectTypeChoices()
         {
             var exporter = Shared.Connected();
 
@@ -41,7 +41,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job02_TestConnection_TrueForGoodOptionsFalseWithTheServiceError()
+        public void TestConnection_TrueForGoodOptionsFalseWithTheServiceError()
         {
             var exporter = Shared.Exporter;
             exporter.CustomOptions = Shared.Options();
@@ -53,7 +53,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job03_RootFolders_RepositoryThenDirectRootCabinets()
+        public void RootFolders_RepositoryThenDirectRootCabinets()
         {
             var exporter = Shared.Connected(Shared.Options(directRoots: "PROJECTS ;projects"));
 
@@ -62,7 +62,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job04_SubFolders_CabinetsFoldersVirtualAndRenditionDocuments()
+        public void SubFolders_CabinetsFoldersVirtualAndRenditionDocuments()
         {
             var exporter = Shared.Connected();
 
@@ -77,7 +77,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job05_Items_VersionsWithWebUrlVirtualPartsAndRenditions()
+        public void Items_VersionsWithWebUrlVirtualPartsAndRenditions()
         {
             var exporter = Shared.Connected();
             var specs = Shared.Folder("Projects", "Specs");
@@ -95,7 +95,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job06_Download_WritesContentWithItsExtension()
+        public void Download_WritesContentWithItsExtension()
         {
             var exporter = Shared.Connected();
             var drafts = Shared.Folder("Projects", "Specs", "Drafts");
@@ -108,7 +108,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job07_Security_AclsFromDmAclAndInheritance()
+        public void Security_AclsFromDmAclAndInheritance()
         {
             var exporter = Shared.Connected();
             var projects = Shared.Folder("Projects");
@@ -124,7 +124,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job08_Properties_ItemsCarryValuesOfTheirTypesPropertySet()
+        public void Properties_ItemsCarryValuesOfTheirTypesPropertySet()
         {
             var exporter = Shared.Connected();
             var readme = exporter.GetFolderItems(Shared.Folder("Projects"), null, false, 0).Single(i => i.Name == "readme.txt");
@@ -138,7 +138,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job09_Analysis_CountsItemsAndSizesWithAndWithoutVersions()
+        public void Analysis_CountsItemsAndSizesWithAndWithoutVersions()
         {
             var exporter = Shared.Connected();
             var report = new AnalysisReport();
@@ -150,7 +150,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job10_FilterFields_BuiltInFieldsThenConfiguredOnes()
+        public void FilterFields_BuiltInFieldsThenConfiguredOnes()
         {
             var exporter = Shared.Connected();
 
@@ -161,7 +161,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job11_Icons_FourImagesAndAnIndexByAdapter()
+        public void Icons_FourImagesAndAnIndexByAdapter()
         {
             var exporter = Shared.Connected();
             var repository = Shared.Folder();
@@ -176,7 +176,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job12_Options_RoundTripThroughCustomOptionsData()
+        public void Options_RoundTripThroughCustomOptionsData()
         {
             var exporter = Shared.Exporter;
             exporter.CustomOptions = Shared.Options(docBase: "archive");
@@ -190,7 +190,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job13_ConnectionPanel_HandsTheFieldsBackAsOptions()
+        public void ConnectionPanel_HandsTheFieldsBackAsOptions()
         {
             var panel = Shared.Exporter.GetCustomOptionsPanels(Shared.Options(docBase: "archive"))[0];
 
@@ -202,7 +202,7 @@ namespace EcmDocumentumCloudExporter.Tests
         }
 
         [Fact]
-        public void Job14_PauseResume_DownloadWaitsUntilResume()
+        public void PauseResume_DownloadWaitsUntilResume()
         {
             var exporter = Shared.Connected();
             var projects = Shared.Folder("Projects");
